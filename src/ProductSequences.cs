@@ -14,7 +14,7 @@ namespace StockDisplaySequences
             List<ProductSequence> rList = new List<ProductSequence>();
             try
             {
-                string SQL = " SELECT DisplaySequenceProductID,TerminalID,CategoryID,SubCategoryID,ProductID,DisplayIndex FROM SdlDisplaySequenceProduct WHERE TerminalID=@TerminalID AND (CategoryID=@CategoryID OR SubCategoryID=@SubCategoryID) ORDER BY DisplayIndex ASC";
+                string SQL = " SELECT DisplaySequenceProductID,TerminalID,CategoryID,SubCategoryID,ProductID,DisplayIndex FROM SdlDisplaySequenceProduct WHERE TerminalID=@TerminalID AND (CategoryID=@CategoryID AND SubCategoryID=@SubCategoryID) ORDER BY DisplayIndex ASC";
                 using (IDatabase dBase = DatabaseHandlers.DatabaseHandler.GetDatabaseHandler())
                 {
                     dBase.CreateCommand(SQL);

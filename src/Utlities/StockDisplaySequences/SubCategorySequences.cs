@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data;
 using DatabaseHandlers.DatabaseInterface;
 using DatabaseHandlers;
-using GarletorUtils;
+using SdlUtils;
 
 namespace StockDisplaySequences
 {
@@ -26,7 +26,7 @@ namespace StockDisplaySequences
             try
             {
 
-                string selectSql = " SELECT DisplaySequenceSubCategoryID,TerminalID,CategoryID,SubCategoryID,DisplayIndex FROM GarletorDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "") + " ORDER BY DisplayIndex ASC";
+                string selectSql = " SELECT DisplaySequenceSubCategoryID,TerminalID,CategoryID,SubCategoryID,DisplayIndex FROM SdlDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "") + " ORDER BY DisplayIndex ASC";
                 using (IDatabase sqlDb = DatabaseHandler.GetDatabaseHandler())
                 {
                     sqlDb.CreateCommand(selectSql);
@@ -91,7 +91,7 @@ namespace StockDisplaySequences
             bool Deleted = false;
             try
             {
-                string selectSql = " DELETE FROM GarletorDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "");
+                string selectSql = " DELETE FROM SdlDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "");
                 using (IDatabase sqlDb = DatabaseHandler.GetDatabaseHandler())
                 {
                     sqlDb.CreateCommand(selectSql);
