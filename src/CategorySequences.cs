@@ -53,6 +53,7 @@ namespace StockDisplaySequences
                 DeleteDisplaySequences(pCategories[0].TerminalID);
                 foreach (var item in pCategories)
                 {
+                    item.DisplaySequenceCategoryID = -1;
                     item.Save();
                 }
             }

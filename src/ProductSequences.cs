@@ -60,6 +60,7 @@ namespace StockDisplaySequences
                 DeleteDisplaySequences(terminalId, categoryId, subCategoryId);
                 foreach (var item in pProducts)
                 {
+                    item.DisplaySequenceProductID = -1;
                     item.Save();
                 }
             }
@@ -115,11 +116,11 @@ namespace StockDisplaySequences
 
                 foreach (SdhProduct P in rList.ToList())
                 {
-                    if ((P.SubCategoryID > 0                    && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID).ProductTypeID == pCategoryID && pSubCategoryID > 0))
-                        || (P.SubCategoryID2 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID2).ProductTypeID == pCategoryID && pSubCategoryID > 0))
-                        || (P.SubCategoryID3 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID3).ProductTypeID == pCategoryID && pSubCategoryID > 0))
-                        || (P.SubCategoryID4 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID4).ProductTypeID == pCategoryID && pSubCategoryID > 0))
-                        || (P.SubCategoryID5 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID5).ProductTypeID == pCategoryID && pSubCategoryID > 0)))
+                    if ((P.SubCategoryID > 0                    && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID).ProductTypeID == pCategoryID))
+                        || (P.SubCategoryID2 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID2).ProductTypeID == pCategoryID))
+                        || (P.SubCategoryID3 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID3).ProductTypeID == pCategoryID))
+                        || (P.SubCategoryID4 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID4).ProductTypeID == pCategoryID))
+                        || (P.SubCategoryID5 > 0                && (SdlCache.SubCategories.First(SC => SC.SubCategoryID == P.SubCategoryID5).ProductTypeID == pCategoryID)))
                         rList.Remove(P);
                 }
             }

@@ -65,6 +65,9 @@ namespace StockDisplaySequences.Tests
             List<CategorySequence> saved = CategorySequences.GetDisplaySequence(1);
             Assert.Equal(new[] { 1, 3 }, saved.Select(S => S.CategoryID));
             Assert.Equal(new[] { 4, 3 }, saved.Select(S => S.DisplaySequenceCategoryID));
+            Assert.True(CategorySequences.SaveDisplaySequences(saved));
+            saved = CategorySequences.GetDisplaySequence(1);
+            Assert.Equal(new[] { 1, 3 }, saved.Select(S => S.CategoryID));
 
             Assert.True(saved[0].Delete());
             Assert.Equal(new[] { 3 }, CategorySequences.GetDisplaySequence(1).Select(S => S.CategoryID));
@@ -100,9 +103,13 @@ namespace StockDisplaySequences.Tests
             List<SubCategorySequence> saved = SubCategorySequences.GetDisplaySequence(1, 1);
             Assert.Equal(new[] { 12, 11 }, saved.Select(S => S.SubCategoryID));
             Assert.Equal(3, SubCategorySequences.GetDisplaySequence(1).Count);
+            saved[0].DisplayIndex = 2;
+            Assert.True(SubCategorySequences.SaveDisplaySequences(saved));
+            saved = SubCategorySequences.GetDisplaySequence(1, 1);
+            Assert.Equal(new[] { 11, 12 }, saved.Select(S => S.SubCategoryID));
 
             Assert.True(saved[0].Delete());
-            Assert.Equal(new[] { 11 }, SubCategorySequences.GetDisplaySequence(1, 1).Select(S => S.SubCategoryID));
+            Assert.Equal(new[] { 12 }, SubCategorySequences.GetDisplaySequence(1, 1).Select(S => S.SubCategoryID));
             Assert.True(SubCategorySequences.DeleteDisplaySequences(1, 1));
             Assert.Equal(new[] { 21 }, SubCategorySequences.GetDisplaySequence(1).Select(S => S.SubCategoryID));
         }
@@ -114,6 +121,9 @@ namespace StockDisplaySequences.Tests
             SaveProducts(1, 1, 12, 7);
 
             List<ProductSequence> saved = ProductSequences.GetDisplaySequence(1, 1, 11);
+            Assert.Equal(new[] { 9, 8 }, saved.Select(S => S.ProductID));
+            Assert.True(ProductSequences.SaveDisplaySequences(saved));
+            saved = ProductSequences.GetDisplaySequence(1, 1, 11);
             Assert.Equal(new[] { 9, 8 }, saved.Select(S => S.ProductID));
 
             Assert.True(saved[0].Delete());
@@ -181,7 +191,7 @@ namespace StockDisplaySequences.Tests
             };
 
             Assert.Equal(new[] { 1, 5 }, ProductSequences.GetProducts(1, 1, 11).Select(P => P.ProductID));
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, ProductSequences.GetProducts(1, 1, -1).Select(P => P.ProductID));
+            Assert.Equal(new[] { 2, 3, 4 }, ProductSequences.GetProducts(1, 1, -1).Select(P => P.ProductID));
             Assert.Empty(ProductSequences.GetProducts(1, -1, -1));
             Assert.Throws<InvalidOperationException>(() => ProductSequences.GetProducts(0, 1, -1));
         }

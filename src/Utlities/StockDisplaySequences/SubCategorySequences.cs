@@ -70,6 +70,7 @@ namespace StockDisplaySequences
                 int termialID = pSubCategories[0].TerminalID; int catId = pSubCategories[0].CategoryID;
                 DeleteDisplaySequences(termialID, catId);
                 pSubCategories.ForEach(SS => {
+                    SS.DisplaySequenceSubCategoryID = -1;
                     SS.Save();
                 });
             }
