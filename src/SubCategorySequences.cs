@@ -67,8 +67,8 @@ namespace StockDisplaySequences
             try
             {
                 if (pSubCategories == null || pSubCategories.Count <= 0) return false;
-                int termialID = pSubCategories[0].TerminalID; int catId = pSubCategories[0].CategoryID;
-                DeleteDisplaySequences(termialID, catId);
+                int terminalID = pSubCategories[0].TerminalID; int catId = pSubCategories[0].CategoryID;
+                DeleteDisplaySequences(terminalID, catId);
                 pSubCategories.ForEach(SS => {
                     SS.DisplaySequenceSubCategoryID = -1;
                     SS.Save();
@@ -92,10 +92,10 @@ namespace StockDisplaySequences
             bool Deleted = false;
             try
             {
-                string selectSql = " DELETE FROM SdlDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "");
+                string deleteSql = " DELETE FROM SdlDisplaySequenceSubCategory WHERE TerminalID=@TerminalID" + (pCategoryID > 0 ? " AND CategoryID=@CategoryID" : "");
                 using (IDatabase sqlDb = DatabaseHandler.GetDatabaseHandler())
                 {
-                    sqlDb.CreateCommand(selectSql);
+                    sqlDb.CreateCommand(deleteSql);
                     sqlDb.AddParameter("@TerminalID", DbType.Int32, pTerminalID, ParameterDirection.Input);
                     sqlDb.AddParameter("@CategoryID", DbType.Int32, pCategoryID, ParameterDirection.Input);
                     Deleted = sqlDb.ExecuteNonQuery() > 0;
